@@ -177,22 +177,22 @@ namespace KEdMasceBD
 
 		public object AS_DataRequest(string ProviderName, object Data)
 		{
-			object[] lParam;
-			// Any non-DBNull Data must already be an object[]. Anything else fails the cast, and
-			// the catch-all below reports it with the exception type name.
-			if (!(Data is System.DBNull))
-			{
-				lParam = (object[]) Data;
-			}
-			else
-			{
-				lParam = new object[]
-				{
-					""
-				};
-			}
+			object[] lParam = null;
 			try
 			{
+				// Any non-DBNull Data must already be an object[]. Anything else fails the cast, and
+				// the catch-all below reports it with the exception type name.
+				if (!(Data is System.DBNull))
+				{
+					lParam = (object[]) Data;
+				}
+				else
+				{
+					lParam = new object[]
+					{
+						""
+					};
+				}
 				return com.AS_DataRequest(ProviderName, lParam);
 			}
 			catch (FaultException ex)
