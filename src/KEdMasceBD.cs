@@ -56,25 +56,33 @@ namespace KEdMasceBD
 		/// <summary>
 		/// Rebuilds the channel from the stored endpoint values and replays the last login input.
 		/// Set_Appserver and ProgramLogin must both have run before this is reached. A login result
-		/// of 1 is treated as failure, and its error text becomes the COM error.
+		/// of 1, or a connection lost during the replay, is treated as failure, and its error text
+		/// becomes the COM error.
 		/// </summary>
 		void InicializaServer()
 		{
 			Set_Appserver(g_valueA, g_valueB);
-			if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
+			// A connection lost during the replay comes back from ProgramLogin as result 0 and data 0.
+			if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1 || Equals(g_data_out, 0))
 			{
 				throw new System.Runtime.InteropServices.COMException(g_Txterror);
 			}
 		}
 		
 		/// <summary>
-		/// Each call builds a new channel, and later calls go through it. The values are kept so
-		/// that InicializaServer can reconnect to the same endpoint.
+		/// Each call builds a new channel, releases the one before, and later calls go through the
+		/// new one. The values are kept so that InicializaServer can reconnect to the same endpoint.
 		/// </summary>
 		public void Set_Appserver(string valueA, string valueB) 
 		{
 			g_valueA = valueA;
 			g_valueB = valueB;
+			// The previous channel is aborted, not closed: after a dropped connection Close can wait
+			// until its timeout.
+			if (null != com)
+			{
+				((IClientChannel)com).Abort();
+			}
 			com = new ServiceWrapper<IKEdMasceWCF>(valueA, valueB).Channel; 
 		}
 
@@ -104,11 +112,10 @@ namespace KEdMasceBD
 				lDatos = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
 				return (lDatos == null) ? DBNull.Value : (object)lDatos;
 			}
-			catch (TimeoutException)
+			catch (TimeoutException ex1)
 			{
-				InicializaServer();
-				lDatos = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-				return (lDatos == null) ? DBNull.Value : (object)lDatos;
+				// The server may have applied the delta before the timeout, so it is not sent again.
+				throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + Message);
 			}
 			catch (Exception ex1)
 			{
