@@ -15,7 +15,7 @@ namespace KEdMasceBD
 	[ComVisible(true)]
 	public interface IKEdMasce
 	{
-		void Set_Appserver(string valueA, string valueB);
+		void Set_Appserver(string pStHost, string pStPort);
 		int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError);
 		int Generic(object pDataIN, out object pDataOUT);
 		DateTime BuscarFechaServidor();
@@ -45,8 +45,8 @@ namespace KEdMasceBD
 		private object g_data_in;
 		private object g_data_out;
 		private string g_Txterror;
-		private string g_valueA;
-		private string g_valueB;
+		private string g_host;
+		private string g_port;
 
 		public KEdMasce()
 		{
@@ -61,7 +61,7 @@ namespace KEdMasceBD
 		/// </summary>
 		void InicializaServer()
 		{
-			Set_Appserver(g_valueA, g_valueB);
+			Set_Appserver(g_host, g_port);
 			// A connection lost during the replay comes back from ProgramLogin as result 0 and data 0.
 			if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1 || Equals(g_data_out, 0))
 			{
@@ -73,17 +73,17 @@ namespace KEdMasceBD
 		/// Each call builds a new channel, releases the one before, and later calls go through the
 		/// new one. The values are kept so that InicializaServer can reconnect to the same endpoint.
 		/// </summary>
-		public void Set_Appserver(string valueA, string valueB) 
+		public void Set_Appserver(string pStHost, string pStPort) 
 		{
-			g_valueA = valueA;
-			g_valueB = valueB;
+			g_host = pStHost;
+			g_port = pStPort;
 			// The previous channel is aborted, not closed: after a dropped connection Close can wait
 			// until its timeout.
 			if (null != com)
 			{
 				((IClientChannel)com).Abort();
 			}
-			com = new ServiceWrapper<IKEdMasceWCF>(valueA, valueB).Channel; 
+			com = new ServiceWrapper<IKEdMasceWCF>(pStHost, pStPort).Channel; 
 		}
 
 		void OnChannelFaulted(object sender, EventArgs e)

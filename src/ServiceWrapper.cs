@@ -3,19 +3,18 @@ using System.ServiceModel;
 namespace KactusDiscovery
 {
 	/// <summary>
-	/// Builds a WCF channel to the application server over net.tcp. valueA is the application
-	/// server's host and valueB its port; the channel goes to net.tcp://valueA:valueB/ followed
-	/// by the contract's name.
+	/// Builds a WCF channel to the application server over net.tcp; the channel goes to
+	/// net.tcp://host:port/ followed by the contract's name.
 	/// </summary>
 	public class ServiceWrapper<T>
 	{
 		private readonly ChannelFactory<T> factory;
 
-		public ServiceWrapper(string valueA, string valueB)
+		public ServiceWrapper(string host, string port)
 		{
 			// The contract demands a session, and net.tcp gives one.
 			factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.None),
-				new EndpointAddress("net.tcp://" + valueA + ":" + valueB + "/" + typeof(T).Name));
+				new EndpointAddress("net.tcp://" + host + ":" + port + "/" + typeof(T).Name));
 		}
 
 		/// <summary>
