@@ -100,7 +100,7 @@ namespace KEdMasceBD
 				lDatos = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
 				// A null result becomes DBNull so that the COM caller receives a Null variant
 				// rather than an empty reference.
-				return (lDatos == null) ? DBNull.Value : (object)lDatos;
+				return (lDatos == null) ? DBNull.Value : lDatos;
 			}
 			catch (FaultException ex)
 			{
@@ -110,7 +110,7 @@ namespace KEdMasceBD
 			{
 				InicializaServer();
 				lDatos = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-				return (lDatos == null) ? DBNull.Value : (object)lDatos;
+				return (lDatos == null) ? DBNull.Value : lDatos;
 			}
 			catch (TimeoutException ex1)
 			{
@@ -475,8 +475,7 @@ namespace KEdMasceBD
 			try
 			{
 				object[] arrdata_in = (object[])pDataIN;
-				int resultado = com.GenerarRMT(arrdata_in);
-				return resultado;
+				return com.GenerarRMT(arrdata_in);
 			}
 			catch (FaultException ex)
 			{
